@@ -38,10 +38,12 @@ namespace FenvaTo
         /// 获取FenvaTo文档 
         /// </summary>
         /// <param name="filePath">文件路径</param>
+        /// <param name="Config">解析配置</param>
+        /// <param name="Mode">显示模式</param>
         /// <param name="IsDeleteMru">是否删除MRU</param>
         /// <returns>FenvaTo文档</returns>
         /// <exception cref="FileNotFoundException">如果文件不存在</exception>
-        public HDGHDocument Load(string filePath, bool IsDeleteMru = true)
+        public HDGHDocument Load(string filePath, GHParserConfig? Config = null, HGHDisplayMode Mode = HGHDisplayMode.Output, bool IsDeleteMru = true)
         {
             if (!File.Exists(filePath)) { throw new FileNotFoundException($"File {filePath} not found"); }
 
@@ -77,7 +79,7 @@ namespace FenvaTo
                     Instances.MruServer.Records.Remove(mruItem);
                 }
             }
-            return new HDGHDocument(doc);
+            return Parse(new HDGHDocument(doc), Config, Mode);
         }
 
         /// <summary>

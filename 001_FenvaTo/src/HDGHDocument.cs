@@ -357,7 +357,7 @@ namespace FenvaTo
             if (param is GH_PersistentGeometryParam<GH_Point> param9)
             {
                 List<GH_Point> ls = param9.VolatileData.AllData(true).OfType<GH_Point>().ToList();
-                geos.AddRange(ls.Select(item => new Point(item.Value)));
+                geos.AddRange(ls.Select(item => new Rhino.Geometry.Point(item.Value)));
                 return geos;
             }
             if (param is Param_Geometry geometry)

@@ -12,6 +12,7 @@ namespace FenvaTo
     {
         None,
         Output,
-        InputAndOutput
+        InputAndOutput,
+        Web
     }
 }

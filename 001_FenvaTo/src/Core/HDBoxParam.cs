@@ -1,7 +1,6 @@
 using Grasshopper.Kernel.Special;
 using FenvaTo.Core.Base;
 using FenvaTo.Generic;
-using FenvaTo.Helpers;
 using FenvaTo.Interface;
 
 namespace FenvaTo.Core

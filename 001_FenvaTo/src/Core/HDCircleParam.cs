@@ -1,7 +1,6 @@
 using Grasshopper;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Special;
-using FenvaTo.Core.Attributes;
 using FenvaTo.Generic;
 using Rhino.Geometry;
 using Eto;

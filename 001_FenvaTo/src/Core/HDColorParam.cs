@@ -3,7 +3,6 @@ using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Special;
 using FenvaTo.DataSource;
 using FenvaTo.Generic;
-using FenvaTo.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

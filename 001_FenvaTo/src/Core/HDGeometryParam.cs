@@ -1,7 +1,6 @@
 using Grasshopper;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Special;
-using FenvaTo.Core.Attributes;
 using FenvaTo.Generic;
 using FenvaTo.Core.Base;
 using FenvaTo.Interface;

@@ -1,9 +1,7 @@
 using Grasshopper;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Special;
-using FenvaTo.Core.Attributes;
 using FenvaTo.Generic;
-using FenvaTo.Helpers;
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Grasshopper;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Special;
-using FenvaTo.Core.Attributes;
 using FenvaTo.DataSource;
 using FenvaTo.Generic;
 using Rhino.Geometry;

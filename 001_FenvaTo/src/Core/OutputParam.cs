@@ -69,7 +69,7 @@ namespace FenvaTo.Core
         /// <summary>
         /// Links the wrapper to a component by its id and type.
         /// </summary>
-        public OutputParam(Guid componentId, Type componentType, HDGHDocument owner) : this(owner)
+        public OutputParam(Guid componentId, System.Type componentType, HDGHDocument owner) : this(owner)
         {
             ComponentId = componentId;
             ComponentType = componentType;

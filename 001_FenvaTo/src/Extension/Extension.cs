@@ -14,7 +14,7 @@ namespace FenvaTo.Extension
         {
             var list = new List<Guid>();
             // Bake geometry.
-            var component = Param.Owner?.FindObject(Param.ComponentId, true);
+            var component = Param.GHDoc?.FindObject(Param.ComponentId, true);
             var obj = component as IGH_BakeAwareObject;
             if (obj != null)
             {
@@ -27,7 +27,7 @@ namespace FenvaTo.Extension
         public static void MakeParamDisplayGeometry(this HDParamBase Param, bool isPreview)
         {
             // Find the corresponding Param
-            var component = Param.Owner.FindObject(Param.ComponentId, true);
+            var component = Param.GHDoc.FindObject(Param.ComponentId, true);
             var obj = component as IGH_PreviewObject;
             if (obj != null)
             {

@@ -10,6 +10,6 @@ namespace FenvaTo.Generic
         /// Callers should check SupportsType before calling this.
         /// </summary>
         HDParamBase CreateParam(object param, GH_Document doc);
-        bool SupportsType(Type paramType);
+        bool SupportsType(System.Type paramType);
     }
 }

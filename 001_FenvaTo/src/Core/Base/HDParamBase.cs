@@ -22,7 +22,7 @@ namespace FenvaTo.Core.Base
 
         public Guid ComponentId { get; set; } = Guid.Empty;
         public string Catagory { get; set; } = "Generic";
-        public Type? ComponentType { get; set; } = null;
+        public System.Type? ComponentType { get; set; } = null;
 
         public HDParamBase(HDGHDocument owner)
         {
