@@ -184,8 +184,8 @@ namespace FenvaTo
 
                 // The filter compares the short runtime type name, for example "GH_NumberSlider",
                 // so a name left out of AcceptInputs drops that whole kind of control even if it
-                // is wired.
-                if (Config.AcceptInputs.Contains(obj.GetType().Name) == false)
+                // is wired. A nickname starting with "_" leaves the object out of the panel.
+                if (Config.AcceptInputs.Contains(obj.GetType().Name) == false || obj.NickName.StartsWith("_"))
                 {
                     continue;
                 }
@@ -449,7 +449,7 @@ namespace FenvaTo
             for (int i = 0; i < hd_doc.GHDoc.ObjectCount; i++)
             {
                 var obj = hd_doc.GHDoc.Objects[i];
-                if (Config.AcceptOutput.Contains(obj.GetType().Name) == false)
+                if (Config.AcceptOutput.Contains(obj.GetType().Name) == false || obj.NickName.StartsWith("_"))
                 {
                     continue;
                 }

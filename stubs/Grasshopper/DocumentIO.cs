@@ -137,12 +137,13 @@ namespace Grasshopper.Kernel
                 case GH_Group group:
                     group.ObjectIDs.AddRange(e.Elements("member").Select(m => Guid.Parse((string)m.Attribute("id"))));
                     break;
-                case GH_Component component:
-                    if (component.GetType() == typeof(GH_Component))
-                        foreach (var i in e.Elements("input")) component.Params.Input.Add((IGH_Param)Create((string)i.Attribute("type") ?? "Param_Geometry"));
-                    ReadParams(component.Params.Input, e.Elements("input"));
-                    ReadParams(component.Params.Output, e.Elements("output"));
-                    break;
+            }
+            if (obj is GH_Component component)
+            {
+                if (component.GetType() == typeof(GH_Component))
+                    foreach (var i in e.Elements("input")) component.Params.Input.Add((IGH_Param)Create((string)i.Attribute("type") ?? "Param_Geometry"));
+                ReadParams(component.Params.Input, e.Elements("input"));
+                ReadParams(component.Params.Output, e.Elements("output"));
             }
             ReadData(obj, e);
             return obj;

@@ -66,7 +66,7 @@ namespace FenvaTo.Extension
             if (Param == null)
                 return;
             Utility.InvokeMethod(Param, "Script_ClearPersistentData");
-            Utility.InvokeMethod(Param, "Script_AddPersistentData", new object[] { data });
+            Utility.InvokeMethod(Param, "Script_AddPersistentData", new object[] { new List<object> { data } });
         }
         public static void ClearParamData(this IGH_Param Param)
         {
