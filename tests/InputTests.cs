@@ -16,10 +16,10 @@ namespace XPanel.Tests
 {
     public class InputTests
     {
-        static IEnumerable<IGH_Goo> Downstream(HDGHDocument doc, int n) =>
+        internal static IEnumerable<IGH_Goo> Downstream(HDGHDocument doc, int n) =>
             ((IGH_Param)doc.GHDoc.FindObject(new Guid($"00000000-0000-0000-0000-{200 + n:D12}"), false)).VolatileData.AllData(true);
 
-        static object Single(HDGHDocument doc, int n) => ((dynamic)Downstream(doc, n).Single()).Value;
+        internal static object Single(HDGHDocument doc, int n) => ((dynamic)Downstream(doc, n).Single()).Value;
 
         [Fact]
         public void Every_input_kind_is_found_with_name_order_and_group()

@@ -131,6 +131,7 @@ namespace FenvaTo
             // This cast only succeeds because AssignGroupsToParams returns the same OutputParam
             // instances it was given.
             hd_doc.OutputParams = outputParams.Cast<OutputParam>().ToList();
+            hd_doc.EnsureGuidTable();
             return hd_doc;
         }
 

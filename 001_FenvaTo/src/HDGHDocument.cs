@@ -83,7 +83,6 @@ namespace FenvaTo
             GHDoc.SolutionStart += GHDoc_SolutionStart;
             HDParamBase.DataChanged += HDParamBase_DataChanged;
             EvtServer = new XPanel.HDGHDocumentEventServer(this);
-            EvtServer.RegisterEvent();
         }
         public HDGHDocument(GH_Document doc, List<HDParamBase> inputParams, List<OutputParam> outputParams) : this(doc) 
         {
@@ -124,8 +123,8 @@ namespace FenvaTo
                     var list = comp as GH_ValueList;
                     if (list is null) break;
                     // Check lists allow several selected items, which a single SelectItem call
-                    // cannot express, so they are left alone and not expired.
-                    if (list.ListMode == GH_ValueListMode.CheckList) return;
+                    // cannot express: their ticks are already on the items, so they only expire.
+                    if (list.ListMode == GH_ValueListMode.CheckList) break;
                     var val = sender as HDValueListParam;
                     // IndexOf relies on RawVal being one of the list's own item objects; any other
                     // value gives -1.
@@ -228,6 +227,7 @@ namespace FenvaTo
             if (comp is IGH_Param p)
             {
                 p.SetParamData(data);
+                EnsureGuidTable();
             }
         }
 

@@ -99,11 +99,15 @@ namespace Grasshopper.Kernel.Special
         public string Expression { get; set; }
         public decimal CurrentValue => Slider.Value;
 
-        /// <summary>Sets the value, rounded to the slider's decimals; a value outside the range is refused.</summary>
+        /// <summary>
+        /// Sets the value, rounded to the slider's decimals, and solves again; a value outside the
+        /// range is refused.
+        /// </summary>
         public bool TrySetSliderValue(decimal value)
         {
             if (value < Slider.Minimum || value > Slider.Maximum) return false;
             Slider.Value = Math.Round(value, Slider.DecimalPlaces);
+            ExpireSolution(true);
             return true;
         }
 

@@ -93,19 +93,16 @@ namespace XPanel
         }
 
         /// <summary>
-        /// Only replaces the list for a key that already exists. A parameter id not yet in the
-        /// table is left out, and the list is stored by reference, not copied.
+        /// Inserts or replaces the list for the parameter; the list is stored by reference, not
+        /// copied.
         /// </summary>
         public void Update(Guid ParamId, List<Guid> ParamIds)
         {
-            if (GuidTable.ContainsKey(ParamId))
-            {
-                GuidTable[ParamId] = ParamIds;
-            }
+            GuidTable[ParamId] = ParamIds;
         }
 
         /// <summary>
-        /// Follows the same rule as Update, so it never inserts a new key.
+        /// Follows the same rule as Update.
         /// </summary>
         public void Add(Guid ParamId, List<Guid> ParamIds)
         {
@@ -157,7 +154,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Brep param_brep)
                     {
@@ -168,7 +164,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Mesh param_mesh)
                     {
@@ -179,7 +174,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Line param_line)
                     {
@@ -190,7 +184,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Circle param_circle)
                     {
@@ -201,7 +194,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Point param_point)
                     {
@@ -212,7 +204,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Rectangle param_rectangle)
                     {
@@ -223,7 +214,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_SubD param_subd)
                     {
@@ -234,7 +224,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Arc param_arc)
                     {
@@ -245,7 +234,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Box param_box)
                     {
@@ -256,7 +244,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Surface param_surface)
                     {
@@ -267,7 +254,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                     else if (c is Grasshopper.Kernel.Parameters.Param_Geometry param_geometry)
                     {
@@ -278,7 +264,6 @@ namespace XPanel
                                 ids.Add(g_obj.ReferenceID);
                             }
                         }
-                        continue;
                     }
                 }
 
