@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace JALRINIX.Example
+{
+    public partial class App : Application { }
+}
