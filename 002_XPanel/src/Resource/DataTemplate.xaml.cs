@@ -91,13 +91,13 @@ namespace XPanel.Resource
                 var param = element.DataContext as OutputParam;
                 if (param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true);
+                    var component = param.GHDoc.FindObject(param.ComponentId, true);
                     if (component != null)
                     {
                         component.Attributes.Selected = false;
                         // The preview must be expired for the selection change to redraw in the
                         // viewport.
-                        param.Owner.ExpirePreview(true);
+                        component.ExpirePreview(true);
                     }
                 }
             }
@@ -111,11 +111,11 @@ namespace XPanel.Resource
                 var param = element.DataContext as OutputParam;
                 if (param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true);
+                    var component = param.GHDoc.FindObject(param.ComponentId, true);
                     if (component != null)
                     {
                         component.Attributes.Selected = true;
-                        param.Owner.ExpirePreview(true);
+                        component.ExpirePreview(true);
                     }
                 }
             }
@@ -133,7 +133,7 @@ namespace XPanel.Resource
                 var param=element.DataContext as OutputParam;
                 if (param!=null)
                 {
-                    var component=param.Owner.FindObject(param.ComponentId,true);
+                    var component=param.GHDoc.FindObject(param.ComponentId,true);
                     if (component is IGH_PreviewObject previewObject)
                     {
                         // A box with a volume this small or smaller counts as empty or flat, so no
@@ -206,7 +206,7 @@ namespace XPanel.Resource
                 var param=checkBox.Tag as HDCheckListParam;
                 if(param!=null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true);
+                    var component = param.GHDoc.FindObject(param.ComponentId, true);
 
                     if (component == null)
                         return;
@@ -236,7 +236,7 @@ namespace XPanel.Resource
                 var param = menuItem.DataContext as HDParamBase;
                 if(param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true) as IGH_Param;
+                    var component = param.GHDoc.FindObject(param.ComponentId, true) as IGH_Param;
                     if (component == null)
                         return;
 
@@ -254,18 +254,17 @@ namespace XPanel.Resource
             }
         }
         /// <summary>
-        /// Same as single selection but lets the user pick several objects; the menu's context here
-        /// is an output parameter.
+        /// Same as single selection but lets the user pick several objects.
         /// </summary>
         private void SelectMultiGeometry_MenuItem_Click(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
             if (menuItem != null)
             {
-                var param = menuItem.DataContext as OutputParam;
+                var param = menuItem.DataContext as HDParamBase;
                 if (param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true) as IGH_Param;
+                    var component = param.GHDoc.FindObject(param.ComponentId, true) as IGH_Param;
                     if (component == null)
                         return;
 
@@ -292,7 +291,7 @@ namespace XPanel.Resource
                 var param = element.DataContext as OutputParam;
                 if (param != null)
                 {
-                    var text = GetParamDataAsText(param.Owner, param.ComponentId);
+                    var text = GetParamDataAsText(param.GHDoc, param.ComponentId);
                     // Nothing opens when the component is missing or holds no data.
                     if (string.IsNullOrEmpty(text))
                         return;
@@ -417,7 +416,7 @@ namespace XPanel.Resource
                 var param = element.DataContext as HDFilePathParam;
                 if (param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true) as IGH_Param;
+                    var component = param.GHDoc.FindObject(param.ComponentId, true) as IGH_Param;
                     try
                     {
                         if (component == null)
@@ -450,7 +449,7 @@ namespace XPanel.Resource
                 var param = element.DataContext as HDFilePathParam;
                 if (param != null)
                 {
-                    var component = param.Owner.FindObject(param.ComponentId, true) as IGH_Param;
+                    var component = param.GHDoc.FindObject(param.ComponentId, true) as IGH_Param;
                     try
                     {
                         if (component == null)

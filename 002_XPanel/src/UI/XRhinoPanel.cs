@@ -1,6 +1,7 @@
 namespace XPanel.UI {
     using FenvaTo;
     using FenvaTo.Component;
+    using FenvaTo.Extension;
     using FenvaTo.Type;
     using Rhino;
     using Rhino.UI;
@@ -27,10 +28,10 @@ namespace XPanel.UI {
         /// Set only through Doc so bound controls get a PropertyChanged notice when a definition is
         /// loaded.
         /// </summary>
-        private HGH_Document doc;
+        private HDGHDocument doc;
         private bool isDocload;
 
-        public HGH_Document Doc {
+        public HDGHDocument Doc {
             get => doc;
             set {
                 doc = value;
@@ -94,7 +95,7 @@ namespace XPanel.UI {
             var color = colorValue.Color;
             // If the dialog is cancelled nothing changes and the "Other" item stays selected with
             // its old colour.
-            if (((ValueDataBase)colorValue).Name.ToLower() == "other" && Dialogs.ShowColorDialog(ref color)) {
+            if (colorValue.Name.ToLower() == "other" && Dialogs.ShowColorDialog(ref color)) {
                 // The list is copied, edited and reassigned so the ComboBox sees a new ItemsSource
                 // instead of an in-place change.
                 var items = cox.ItemsSource.OfType<ColorValue>().ToList();
@@ -122,8 +123,7 @@ namespace XPanel.UI {
             }
 
             Guid Id = Guid.Parse(btn.Tag.ToString());
-            Doc.OutputParams.Where(item => item.ComponentId == Id).First()
-                .BakeGeometry();
+            FenvaToExtension.BakeGeometry(Doc.OutputParams.Where(item => item.ComponentId == Id).First());
             Dialogs.ShowMessage("Object has added to Rhino Document!", "Message");
             return;
         }
@@ -140,46 +140,46 @@ namespace XPanel.UI {
                 List<object> Output = new List<object>();
                 switch (ComponentType.Name) {
                     case "Param_Rectangle":
-                        Output = FenvaTo.XSelector.GetRectangleReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetRectangleReference(IsSingle);
                         break;
                     case "Param_Point":
-                        Output = FenvaTo.XSelector.GetPointReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetPointReference(IsSingle);
                         break;
                     case "Param_Plane":
-                        Output = FenvaTo.XSelector.GetPlaneReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetPlaneReference(IsSingle);
                         break;
                     case "Param_Mesh":
-                        Output = FenvaTo.XSelector.GetMeshReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetMeshReference(IsSingle);
                         break;
                     case "Param_Brep":
-                        Output = FenvaTo.XSelector.GetBrepReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetBrepReference(IsSingle);
                         break;
                     case "Param_Curve":
-                        Output = FenvaTo.XSelector.GetCurveReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetCurveReference(IsSingle);
                         break;
                     case "Param_Surface":
-                        Output = FenvaTo.XSelector.GetSurfaceReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetSurfaceReference(IsSingle);
                         break;
                     case "Param_Arc":
-                        Output = FenvaTo.XSelector.GetArcReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetArcReference(IsSingle);
                         break;
                     case "Param_Circle":
-                        Output = FenvaTo.XSelector.GetCircleReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetCircleReference(IsSingle);
                         break;
                     case "Param_Vector":
-                        Output = FenvaTo.XSelector.GetVectorReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetVectorReference(IsSingle);
                         break;
                     case "Param_Guid":
-                        Output = FenvaTo.XSelector.GetGuidReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetGuidReference(IsSingle);
                         break;
                     case "Param_Geometry":
-                        Output = FenvaTo.XSelector.GetGeometryReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetGeometryReference(IsSingle);
                         break;
                     case "Param_Box":
-                        Output = FenvaTo.XSelector.GetBoxReference(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetBoxReference(IsSingle);
                         break;
                     case "Param_Line":
-                        Output = FenvaTo.XSelector.GetLineRerfence(IsSingle);
+                        Output = FenvaTo.Generic.XSelector.GetLineRerfence(IsSingle);
                         break;
                 }
                 return Output;
@@ -199,14 +199,14 @@ namespace XPanel.UI {
                 return;
             }
             Guid Id = Guid.Parse(btn.Tag.ToString());
-            var obj = Doc.FindObject(Id,true);
+            var obj = Doc.GHDoc.FindObject(Id,true);
 
             try {
                 if (!(obj is Grasshopper.Kernel.IGH_Param param)) {
                     return;
                 }
 
-                var SeleData = FenvaTo.XSelector.GetFilePath();
+                var SeleData = FenvaTo.Generic.XSelector.GetFilePath();
 
                 // Persistent data is cleared before the add so the new path replaces the old one
                 // instead of being appended.
@@ -265,7 +265,7 @@ namespace XPanel.UI {
 
             // Only preview objects have a clipping box, so other kinds are skipped without
             // zooming.
-            if (!(Doc.FindObject(Id, true) is Grasshopper.Kernel.IGH_PreviewObject goo))
+            if (!(Doc.GHDoc.FindObject(Id, true) is Grasshopper.Kernel.IGH_PreviewObject goo))
                 return;
             Rhino.RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ZoomBoundingBox(goo.ClippingBox);
         }
@@ -288,7 +288,7 @@ namespace XPanel.UI {
             }
 
             Guid Id = Guid.Parse(item.Tag.ToString());
-            var obj = Doc.FindObject(Id, true);
+            var obj = Doc.GHDoc.FindObject(Id, true);
             if (obj == null) {
                 return;
             }
@@ -301,7 +301,7 @@ namespace XPanel.UI {
                 return;
             }
 
-            HGH_Document.SetParamData(obj, data);
+            Doc.SetParamData(obj.InstanceGuid, data);
             Doc.RunSolution();
         }
 
@@ -317,7 +317,7 @@ namespace XPanel.UI {
             }
 
             Guid Id = Guid.Parse(btn.Tag.ToString());
-            var obj = Doc.FindObject(Id, true);
+            var obj = Doc.GHDoc.FindObject(Id, true);
             if (obj == null) {
                 return;
             }
@@ -330,7 +330,7 @@ namespace XPanel.UI {
                 return;
             }
 
-            HGH_Document.SetParamData(obj, data);
+            Doc.SetParamData(obj.InstanceGuid, data);
             Doc.RunSolution();
         }
 
@@ -347,7 +347,7 @@ namespace XPanel.UI {
             }
 
             Guid Id = Guid.Parse(item.Tag.ToString());
-            var obj = Doc.FindObject(Id, true);
+            var obj = Doc.GHDoc.FindObject(Id, true);
             if (obj == null) {
                 return;
             }
@@ -360,7 +360,7 @@ namespace XPanel.UI {
                 return;
             }
 
-            HGH_Document.SetParamData(obj, data);
+            Doc.SetParamData(obj.InstanceGuid, data);
             Doc.RunSolution();
         }
 
@@ -390,10 +390,10 @@ namespace XPanel.UI {
                 return;
             }
             Guid Id = Guid.Parse(item.Tag.ToString());
-            var obj = Doc.FindObject(Id, true);
+            var obj = Doc.GHDoc.FindObject(Id, true);
             // FindObject may return null here, because there is no guard like the other handlers
             // have.
-            HGH_Document.ClearData(obj);
+            Doc.GHDoc.ClearData(obj.InstanceGuid);
             // Expiring with true recomputes the solution so outputs reflect the cleared input.
             obj.ExpireSolution(true);
 
@@ -417,8 +417,8 @@ namespace XPanel.UI {
             var TempPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), Guid.NewGuid().ToString() + ".gh");
             System.IO.File.Copy(filePath, TempPath);
 
-            var parser = new FenvaTo.GHParser(TempPath);
-            Doc = parser.Load();
+            var parser = new GH_Parser();
+            Doc = parser.Load(TempPath);
 
             // A definition with no inputs stays loaded but IsDocLoad remains false.
             if (Doc.InputParams.Count != 0) {
@@ -436,7 +436,7 @@ namespace XPanel.UI {
             }
 
             //Run Solution to the current Document
-            Doc.RunSolution().Wait();
+            Doc.RunSolution();
         }
 
         private void OpenGrasshopper_File(object sender, RoutedEventArgs e) {

@@ -75,6 +75,7 @@ namespace XPanel.View
             BakeAllCommand = new RelayCommand(BakeAllMethod);
             BakeAsGroupCommand = new RelayCommand(BakeAsGroupMethod);
             BakeAsBlockCommand = new RelayCommand(BakeAsBlockMethod);
+            BakeBtbClickCommand = new RelayCommand(BakeBtbClickMethod);
 
             InputCollectionViewSource.GroupDescriptions.Add(new PropertyGroupDescription("Group"));
             InputCollectionViewSource.SortDescriptions.Add(new SortDescription("Group.Name", ListSortDirection.Ascending));
@@ -113,6 +114,14 @@ namespace XPanel.View
                     Dialogs.ShowMessage(ex.Message, Language.Message);
                 }
             }
+        }
+
+        private void BakeBtbClickMethod(object obj)
+        {
+            if (!(obj is FenvaTo.Core.OutputParam param) || HDGHDoc == null) return;
+            List<Guid> guids = new List<Guid>();
+            HDGHDoc.BakeGeometry(param.ComponentId, ref guids);
+            RhinoDoc.ActiveDoc?.Views.Redraw();
         }
 
         private void BakeAsBlockMethod(object obj)
@@ -157,7 +166,7 @@ namespace XPanel.View
             {
                 List<Guid> guids = new List<Guid>();
                 var param = HDGHDoc.OutputParams[i];
-                var res = HDGHDoc.BakeGeometry(param.ComponentId, ref guids);
+                HDGHDoc.BakeGeometry(param.ComponentId, ref guids);
                 objs.AddRange(guids);
             }
             return objs;

@@ -2,6 +2,7 @@ namespace XPanel.UI.Selector
 {
 
     using FenvaTo;
+    using FenvaTo.Core;
 
     using System.Windows;
     using System.Windows.Controls;
