@@ -47,7 +47,7 @@ namespace XPanel.ViewModel
             try
             {
                 IsLoading = true;
-                var res = HDWebClient.Instance.SendRequest(new Request() { PageSize = CurrentPageSize, CurrentPage = CurrentPage, Filter = Filter }, new Uri(baseUrl));
+                var res = HDWebClient.Instance.SendRequest(new Request() { PageSize = PageSize, CurrentPage = CurrentPage, Filter = Filter }, new Uri(baseUrl));
                 TotalPage = res.Body.TotalPage;
                 TotalCount = res.Body.TotalNum;
                 CurrentPageSize = res.Body.Items.Count;
