@@ -3,7 +3,6 @@
 // marks objects selected, which is what the pickers answer with.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using Rhino.Display;
 using Rhino.Geometry;
@@ -18,7 +17,6 @@ namespace Rhino.DocObjects
     public class ObjectAttributes
     {
         public ObjectColorSource ColorSource { get; set; } = ObjectColorSource.ColorFromLayer;
-        public Color ObjectColor { get; set; } = Color.Black;
     }
 
     public class Layer
@@ -46,7 +44,6 @@ namespace Rhino.DocObjects
         public ObjRef(RhinoObject obj) { Object = obj; }
         public RhinoObject Object { get; }
         public Guid ObjectId => Object.Id;
-        public GeometryBase Geometry => Object.Geometry;
     }
 
     public class RhinoObjectEventArgs : EventArgs
