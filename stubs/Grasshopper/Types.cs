@@ -59,7 +59,7 @@ namespace Grasshopper.Kernel.Types
             result = null;
             if (value == null) return false;
             if (type.IsInstanceOfType(value)) { result = value; return true; }
-            if (value is GeometryBase == false && type == typeof(GeometryBase)) { result = GooFactory.ToGeometry(value); return result != null; }
+            if (type == typeof(GeometryBase)) { result = GooFactory.ToGeometry(value); return result != null; }
             try
             {
                 if (type == typeof(Guid)) { result = Guid.Parse(value.ToString()); return true; }
