@@ -40,22 +40,22 @@ namespace XPanel.Tests
         }
 
         [Fact]
-        public void Bake_adds_the_geometry_of_displayed_outputs_only()
+        public void An_output_bakes_right_after_load_and_not_once_its_display_is_off()
         {
             using var doc = Host.Load("outputs.xml");
             var rhino = RhinoDoc.ActiveDoc;
             var show = Output(doc, "Show");
 
-            show.IsDisplay = false;
             var ids = new List<Guid>();
-            doc.BakeGeometry(show.ComponentId, ref ids);
-            Assert.Empty(ids);
-            Assert.True(((IGH_PreviewObject)doc.GHDoc.FindObject(show.ComponentId, true)).Hidden);
-
-            show.IsDisplay = true;
             doc.BakeGeometry(show.ComponentId, ref ids);
             var baked = Assert.IsType<Brep>(rhino.Objects.Find(ids.Single()).Geometry);
             Assert.Equal(6.0, baked.GetBoundingBox(true).Volume);
+
+            show.IsDisplay = false;
+            ids.Clear();
+            doc.BakeGeometry(show.ComponentId, ref ids);
+            Assert.Empty(ids);
+            Assert.True(((IGH_PreviewObject)doc.GHDoc.FindObject(show.ComponentId, true)).Hidden);
         }
 
         [Fact]

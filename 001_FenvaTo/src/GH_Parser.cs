@@ -102,9 +102,8 @@ namespace FenvaTo
             var grps = GetGroupParams(hd_doc);
 
 
-            // Every preview object is hidden first, so in a mode that is neither Output nor
-            // InputAndOutput all previews stay hidden; only objects whose instance id appears in
-            // the chosen lists are shown again.
+            // Every preview object is hidden first, so in None mode all previews stay hidden; only
+            // objects whose instance id appears in the chosen lists are shown again.
             for (var i = 0; i < hd_doc.GHDoc.ObjectCount; i++)
             {
                 var obj = hd_doc.GHDoc.Objects[i];
@@ -112,7 +111,7 @@ namespace FenvaTo
                 if (obj is IGH_PreviewObject pre)
                 {
                     pre.Hidden = true;
-                    if (Mode == HGHDisplayMode.Output)
+                    if (Mode == HGHDisplayMode.Output || Mode == HGHDisplayMode.Web)
                     {
                         pre.Hidden = !outputGuids.Contains(guid);
                     }
@@ -185,8 +184,8 @@ namespace FenvaTo
 
                 // The filter compares the short runtime type name, for example "GH_NumberSlider",
                 // so a name left out of AcceptInputs drops that whole kind of control even if it
-                // is wired. A nickname starting with "_" leaves the object out of the panel.
-                if (Config.AcceptInputs.Contains(obj.GetType().Name) == false || obj.NickName.StartsWith("_"))
+                // is wired.
+                if (Config.AcceptInputs.Contains(obj.GetType().Name) == false)
                 {
                     continue;
                 }
@@ -450,7 +449,7 @@ namespace FenvaTo
             for (int i = 0; i < hd_doc.GHDoc.ObjectCount; i++)
             {
                 var obj = hd_doc.GHDoc.Objects[i];
-                if (Config.AcceptOutput.Contains(obj.GetType().Name) == false || obj.NickName.StartsWith("_"))
+                if (Config.AcceptOutput.Contains(obj.GetType().Name) == false)
                 {
                     continue;
                 }
