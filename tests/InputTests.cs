@@ -52,8 +52,8 @@ namespace XPanel.Tests
             using var doc = Host.Load("inputs.xml");
 
             var slider = doc.Input<HDNumberSliderParam>("Width");
-            // Range and value pass through the slider's expression x*2.
-            Assert.Equal((0.0, 20.0, 8.0, "x*2"), (slider.MinNumber, slider.MaxNumber, slider.RawVal, slider.Expression));
+            // Range and value pass through the slider's expression, whose function name stays as written.
+            Assert.Equal((0.0, 20.0, 8.0, "abs(x)*2"), (slider.MinNumber, slider.MaxNumber, slider.RawVal, slider.Expression));
             Assert.True(doc.Input<HDBoolParam>("Toggle").RawVal);
             Assert.False(doc.Input<HDBoolParam>("BoolParam").RawVal);
             var drop = doc.Input<HDValueListParam>("Drop");

@@ -86,9 +86,11 @@ namespace XPanel.Tests
         }
 
         [Fact]
-        public void Search_narrows_the_items_to_matching_names()
+        public void Search_narrows_the_items_to_matching_names_from_the_first_page()
         {
             var vm = Open();
+            vm.PageSize = 5;
+            vm.GoToNextPageCommand.Execute(null);
             vm.Filter = "tower";
             vm.SearchCommand.Execute(null);
             Assert.Equal(new[] { "Tower", "Twisted Tower" }, Names(vm));
@@ -131,6 +133,23 @@ namespace XPanel.Tests
             Assert.Equal(new[] { "Height", "Label" }, doc.InputParams.Select(p => p.Name));
             Assert.Equal("Stair", doc.Input<HDPanelParam>("Label").RawVal);
             File.Delete(saved);
+
+            // A file the server does not have is reported, and nothing is handed on to load.
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                var handed = false;
+                HDWebClient.Instance.DownloadGrasshopperFileAsync($"{url}/grasshopper/download/99", saved, p => handed = true);
+                WaitFor(() => output.ToString().Contains("404"));
+                Assert.False(handed);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                File.Delete(saved);
+            }
         }
     }
 }

@@ -56,6 +56,11 @@ namespace XPanel.Tests
             doc.BakeGeometry(show.ComponentId, ref ids);
             Assert.Empty(ids);
             Assert.True(((IGH_PreviewObject)doc.GHDoc.FindObject(show.ComponentId, true)).Hidden);
+
+            // Once its component is deleted from the definition, the display switch still goes through.
+            doc.GHDoc.Objects.Remove(doc.GHDoc.FindObject(show.ComponentId, true));
+            show.IsDisplay = true;
+            Assert.True(show.IsDisplay);
         }
 
         [Fact]

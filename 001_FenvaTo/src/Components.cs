@@ -75,6 +75,7 @@ namespace FenvaTo
             // 获取当前活动图层
             Layer currentLayer = RhinoDoc.ActiveDoc.Layers.CurrentLayer;
             Rhino.DocObjects.ObjectAttributes attr = new Rhino.DocObjects.ObjectAttributes();
+            attr.LayerIndex = currentLayer.Index;
             // Color comes from the object attributes rather than the layer.
             attr.ColorSource = Rhino.DocObjects.ObjectColorSource.ColorFromObject;
             // 将几何体烘焙到Rhino文档中

@@ -437,10 +437,10 @@ namespace FenvaTo
 
         private List<HDGroupParam> GetGroupParams(HDGHDocument hd_doc)
         {
-            // The exact type comparison excludes subclasses of GH_Group. AsParallel does not
-            // preserve order, so group order can differ from the document's object order between
-            // runs, and CreateGroupParam runs on worker threads.
-            return hd_doc.GHDoc.Objects.AsParallel().Where(item => item.GetType() == typeof(GH_Group)).Cast<GH_Group>().Select(item => HDParamCreater.CreateGroupParam(item, hd_doc)).ToList();
+            // The exact type comparison excludes subclasses of GH_Group. AsOrdered keeps the
+            // document's object order, so a param in several groups gets the same group on every
+            // load; CreateGroupParam runs on worker threads.
+            return hd_doc.GHDoc.Objects.AsParallel().AsOrdered().Where(item => item.GetType() == typeof(GH_Group)).Cast<GH_Group>().Select(item => HDParamCreater.CreateGroupParam(item, hd_doc)).ToList();
         }
 
         private List<OutputParam> GetOutputParam(HDGHDocument hd_doc, GHParserConfig Config)

@@ -203,10 +203,10 @@ namespace FenvaTo
         private void GHDoc_SolutionEnd(object sender, GH_SolutionEventArgs e)
         {
             IsRunning = false;
-            SolutionEnd?.Invoke(this, new EventArgs());
-            // Duration is set after SolutionEnd fires, so handlers of that event still see the
-            // previous run's duration.
+            // Duration is set before SolutionEnd fires, so handlers of that event see this run's
+            // duration.
             Duration = e.Duration;
+            SolutionEnd?.Invoke(this, new EventArgs());
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace FenvaTo
 {
@@ -257,12 +258,12 @@ namespace FenvaTo
                 // the tick becomes 2 while min 0 and max 10 become 0 and 20.
                 parser.AddVariable("t", 1);
                 parser.AddVariable("d", Convert.ToDouble(param.Slider.Value));
-                // Replace is plain text substitution, so every "x" in the expression is rewritten,
-                // including one inside a longer name.
-                string Min = Expression.Replace("x", "n"); ;
-                string Max = Expression.Replace("x", "m"); ;
-                string Tick = Expression.Replace("x", "t"); ;
-                string Data = Expression.Replace("x", "d"); ;
+                // Only an "x" standing alone is rewritten; one inside a longer name, such as a
+                // function name, is kept.
+                string Min = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "n"); ;
+                string Max = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "m"); ;
+                string Tick = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "t"); ;
+                string Data = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "d"); ;
 
                 return new HDNumberSliderParam(doc)
                 {

@@ -28,6 +28,7 @@ namespace FenvaTo
         private GH_PreviewMode displayMode = GH_PreviewMode.Shaded;
         private bool isRunning;
         private bool isEnabled;
+        private readonly object solutionLock = new object();
 
         public GH_PreviewMode DisplayMode
         {
@@ -57,11 +58,11 @@ namespace FenvaTo
             get => isEnabled;
             set
             {
-                // The field is set first, and the PropertyChanged it raises triggers a viewport
-                // redraw.
-                SetProperty(value, ref isEnabled, nameof(IsEnabled));
+                // The document changes first, so the viewport redraw that the PropertyChanged
+                // triggers shows the new state.
                 GH_Doc.Enabled = value;
                 GH_Doc.ForcePreview(value);
+                SetProperty(value, ref isEnabled, nameof(IsEnabled));
             }
         }
 
@@ -198,15 +199,16 @@ namespace FenvaTo
         }
 
         /// <summary>
-        /// Handlers of SolutionEndHander run before DurationTime is updated, so during the event
-        /// they still read the previous duration. Panel text is refreshed last.
+        /// DurationTime and the panel text are updated before SolutionEndHander and
+        /// SolutionEndHander_Static run, so their handlers read this solve's values.
         /// </summary>
         private void GHDoc_SolutionEnd(object sender, GH_SolutionEventArgs e)
         {
             IsRunning = false;
-            SolutionEndHander?.Invoke(this, new EventArgs());
             DurationTime = e.Duration;
             UpdateGHPanel();
+            SolutionEndHander?.Invoke(this, new EventArgs());
+            SolutionEndHander_Static?.Invoke(this, new EventArgs());
         }
 
         public void SetParamData(Guid ParamId, List<object> data)
@@ -226,13 +228,14 @@ namespace FenvaTo
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. Exceptions are only written to the Rhino command line, so
-        /// the returned task never faults.
+        /// Runs on a thread-pool thread, one solve of the document at a time. Exceptions are only
+        /// written to the Rhino command line, so the returned task never faults.
         /// </summary>
         public Task RunSolution()
         {
             return Task.Run(() =>
             {
+                lock (solutionLock)
                 try
                 {
                     // A run always re-enables the document and its preview, even if Disable was
@@ -384,8 +387,8 @@ namespace FenvaTo
         /// </summary>
         private void UpdateGHPanel()
         {
-            // Generic-object outputs are refreshed only when at least one panel output exists.
-            if (OutputParams.Any(item => item.ComponentType == typeof(GH_Panel)))
+            // Panel and generic-object outputs are refreshed whenever either kind exists.
+            if (OutputParams.Any(item => item.ComponentType == typeof(GH_Panel) || item.ComponentType == typeof(Param_GenericObject)))
             {
                 var needUpdatePanel = new List<OutputParam>();
 
@@ -431,6 +434,7 @@ namespace FenvaTo
             // empties them for every holder as well.
             InputParams.Clear();
             OutputParams.Clear();
+            Generic.NotifyBase.PropertyChanged_Static -= HDParamBase_PropertyChanged_Static;
             GH_Doc.Dispose();
         }
     }

@@ -213,10 +213,14 @@ namespace Grasshopper.Kernel.Expressions
         public double _Double { get; }
     }
 
-    /// <summary>Evaluates arithmetic: numbers, variables, + - * / ^, unary minus and parentheses.</summary>
+    /// <summary>Evaluates arithmetic: numbers, variables, + - * / ^, unary minus, parentheses and one-argument functions.</summary>
     public class GH_ExpressionParser
     {
         readonly Dictionary<string, double> variables = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, Func<double, double>> functions = new Dictionary<string, Func<double, double>>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["abs"] = Math.Abs, ["sqrt"] = Math.Sqrt, ["sin"] = Math.Sin, ["cos"] = Math.Cos, ["tan"] = Math.Tan, ["exp"] = Math.Exp, ["ln"] = Math.Log, ["log"] = Math.Log10,
+        };
         string text;
         int pos;
 
@@ -280,6 +284,12 @@ namespace Grasshopper.Kernel.Expressions
             {
                 while (pos < text.Length && (char.IsLetterOrDigit(text[pos]) || text[pos] == '_')) pos++;
                 var name = text.Substring(start, pos - start);
+                if (functions.TryGetValue(name, out var function) && Take('('))
+                {
+                    var argument = Sum();
+                    if (!Take(')')) throw new FormatException("Missing ')'");
+                    return function(argument);
+                }
                 if (!variables.TryGetValue(name, out var value)) throw new FormatException($"Unknown variable {name}");
                 return value;
             }

@@ -394,10 +394,11 @@ namespace FenvaTo.Generic
             parser.AddVariable("t", 1);
             parser.AddVariable("d", System.Convert.ToDouble(param.Slider.Value));
             parser.AddVariable("_h", 0);
-            // Every letter in the expression is replaced by one variable, so the same expression
-            // is evaluated at the minimum, maximum and current value. For example, with min 0, max
-            // 10, value 4 and "x*2", this gives MinNumber 0, MaxNumber 20 and Data 8.
-            Regex regex = new Regex("[a-z]", RegexOptions.IgnoreCase);
+            // Every one-letter name in the expression is replaced by one variable, so the same
+            // expression is evaluated at the minimum, maximum and current value; function names
+            // such as Sqrt are kept. For example, with min 0, max 10, value 4 and "x*2", this
+            // gives MinNumber 0, MaxNumber 20 and Data 8.
+            Regex regex = new Regex("(?<![a-z_])[a-z](?![a-z0-9_])", RegexOptions.IgnoreCase);
             string dxpression1 = regex.Replace(expression, "n");
             string dxpression2 = regex.Replace(expression, "m");
             string dxpression3 = regex.Replace(expression, "d");

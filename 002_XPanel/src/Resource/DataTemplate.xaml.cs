@@ -182,10 +182,11 @@ namespace XPanel.Resource
 
                     collection.Insert(collection.Count, color);
 
-                    comboBox.SelectedItem = collection[collection.Count - 1];
-
-                    // A new list is assigned so the combo box rebinds to the changed items.
+                    // A new list is assigned so the combo box rebinds to the changed items; the
+                    // picked colour is selected in it afterwards, as rebinding clears the selection.
                     comboBox.ItemsSource = collection;
+
+                    comboBox.SelectedItem = collection[collection.Count - 1];
                 }
             }
 
@@ -329,7 +330,7 @@ namespace XPanel.Resource
             {
                 text.AppendLine(path.ToString());
                 text.AppendLine(new string('=', 11));
-                text.AppendLine(string.Join("\n", component.VolatileData.get_Branch(path).Cast<IGH_Goo>().Select(item => item.ToString())));
+                text.AppendLine(string.Join("\n", component.VolatileData.get_Branch(path).Cast<IGH_Goo>().Select(item => item?.ToString())));
                 text.AppendLine();
             }
 

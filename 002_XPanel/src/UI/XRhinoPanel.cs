@@ -101,9 +101,9 @@ namespace XPanel.UI {
                 var items = cox.ItemsSource.OfType<ColorValue>().ToList();
                 items.RemoveAt(items.Count - 1);
                 items.Insert(items.Count, new ColorValue(color, "Other"));
-                // Selection is set before ItemsSource is replaced.
-                cox.SelectedItem = items[items.Count - 1];
+                // ItemsSource is replaced first, so the selection is an item of the new list.
                 cox.ItemsSource = items;
+                cox.SelectedItem = items[items.Count - 1];
             }
         }
         #endregion
@@ -191,8 +191,8 @@ namespace XPanel.UI {
 
        
         /// <summary>
-        /// Puts the picked file path into the parameter's persistent data, then reruns. The tooltip
-        /// shows the first path, so an empty selection throws and is reported by the catch.
+        /// Puts the picked file path into the parameter's persistent data, then reruns, and the
+        /// tooltip shows it. A cancelled picker leaves the parameter as it was.
         /// </summary>
         private void SelectedFile_Click(object sender, RoutedEventArgs e) {
             if (!(sender is Button btn)) {
@@ -207,6 +207,9 @@ namespace XPanel.UI {
                 }
 
                 var SeleData = FenvaTo.Generic.XSelector.GetFilePath();
+                if (SeleData.Count == 0) {
+                    return;
+                }
 
                 // Persistent data is cleared before the add so the new path replaces the old one
                 // instead of being appended.
@@ -418,14 +421,17 @@ namespace XPanel.UI {
             System.IO.File.Copy(filePath, TempPath);
 
             var parser = new GH_Parser();
-            Doc = parser.Load(TempPath);
+            try {
+                Doc = parser.Load(TempPath);
 
-            // A definition with no inputs stays loaded but IsDocLoad remains false.
-            if (Doc.InputParams.Count != 0) {
-                IsDocLoad = true;
+                // A definition with no inputs stays loaded but IsDocLoad remains false.
+                if (Doc.InputParams.Count != 0) {
+                    IsDocLoad = true;
+                }
+            } finally {
+                // The temporary copy is deleted even when parsing throws.
+                System.IO.File.Delete(TempPath);
             }
-            // If parsing throws, this line is skipped and the temporary copy remains.
-            System.IO.File.Delete(TempPath);
 
 
             //Remove the File form the Last Load File List
@@ -514,7 +520,11 @@ namespace XPanel.UI {
             // last load are picked up.
             if(CurrentFilePath != null) {
                 if (File.Exists(CurrentFilePath)) {
-                    LoadGHFile(CurrentFilePath);
+                    try {
+                        LoadGHFile(CurrentFilePath);
+                    } catch (Exception ex) {
+                        Dialogs.ShowMessage(ex.Message, "Message");
+                    }
                 } else {
                     Dialogs.ShowMessage(CurrentFilePath + " not found","消息");
                 }

@@ -86,7 +86,8 @@ namespace XPanel.View
 
         public void SetFile(string FilePath)
         {
-
+            CurrentFilePath = FilePath;
+            CurrentFileName = Path.GetFileName(FilePath);
             LoadGHFile(FilePath);
         }
 
@@ -106,6 +107,7 @@ namespace XPanel.View
                     string tmpFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".gh");
                     HDWebClient.Instance.DownloadGrasshopperFileAsync(downLoadUrl, tmpFilePath, (string filePath) =>
                     {
+                        CurrentFilePath = filePath;
                         LoadGHFile(filePath);
                     });
                 }
@@ -190,11 +192,11 @@ namespace XPanel.View
         /// <param name="filePath"></param>
         private void LoadGHFile(string filePath)
         {
+            string dependPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid().ToString() + ".gh");
             try
             {
                 HDGHDoc?.Dispose();
                 HDGHDoc = null;
-                string dependPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid().ToString() + ".gh");
                 File.Copy(filePath, dependPath);
                 var parser = new GH_Parser();
                 HDGHDoc = parser.Load(dependPath, null, HGHDisplayMode.Web, true);
@@ -218,6 +220,8 @@ namespace XPanel.View
                 HDGHDoc?.InputParams.Clear();
                 HDGHDoc?.OutputParams.Clear();
                 HDGHDoc?.Dispose();
+                HDGHDoc = null;
+                File.Delete(dependPath);
                 RhinoApp.WriteLine(ex.Message);
             }
         }

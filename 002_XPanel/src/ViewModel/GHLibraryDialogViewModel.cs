@@ -30,6 +30,7 @@ namespace XPanel.ViewModel
         {
             if (Filter.Trim() != "")
             {
+                CurrentPage = 1;
                 UpdatePageView();
             }
         }

@@ -52,10 +52,17 @@ namespace XPanel.Web
 
         public async void DownloadGrasshopperFileAsync(string url, string savePath, Action<string> ProcessFile = null)
         {
-            using (WebClient client = new WebClient())
+            try
             {
-                await client.DownloadFileTaskAsync(new Uri(url), savePath);
-                ProcessFile?.Invoke(savePath);
+                using (WebClient client = new WebClient())
+                {
+                    await client.DownloadFileTaskAsync(new Uri(url), savePath);
+                    ProcessFile?.Invoke(savePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                Dialogs.ShowMessage(ex.Message, Language.Message);
             }
         }
 

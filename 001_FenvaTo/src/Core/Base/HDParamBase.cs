@@ -38,14 +38,13 @@ namespace FenvaTo.Core.Base
 
         /// <summary>
         /// Expires the linked component's solution and preview so the new value is recalculated and
-        /// redrawn; FindObject returning null for an unknown ComponentId makes the first call
-        /// throw.
+        /// redrawn; an unknown ComponentId, or one whose component was deleted, expires nothing.
         /// </summary>
         public void ValidateComponent()
         {
             var component = Owner.GHDoc.FindObject(ComponentId, true);
-            component.ExpireSolution(true);
-            component.ExpirePreview(true);
+            component?.ExpireSolution(true);
+            component?.ExpirePreview(true);
         }
 
         public override int GetHashCode()

@@ -24,7 +24,7 @@ namespace XPanel.Web.Data
         public GrasshopperItem(string Name,string CoverUrl=null)
         {
             this.Name = Name;
-            this.Cover = CoverUrl;
+            if (CoverUrl != null) this.Cover = CoverUrl;
         }
 
     }

@@ -248,12 +248,12 @@ namespace JALRINIX.UI.Control
             //根据现在的值域计算滑轨的宽度，当界面还没加载完成时，不更新
             if (ActualWidth > 0d)
             {
-                // Widths are proportional to MaxValue alone, assuming MinValue is 0; with width
-                // 200, Max 10, Lower 3 gives 60. MaxValue 0 divides by zero and yields infinity or
-                // NaN.
-                LeftWidth = ActualWidth * (LowerValue * 1d) / MaxValue;
-                // Same scale for the right side: width 200, Max 10, Upper 5 gives 100.
-                RightWidth = ActualWidth * ((MaxValue - UpperValue) * 1d) / MaxValue;
+                // Widths are proportional to the span from MinValue to MaxValue; with width 200,
+                // Min 0, Max 10, Lower 3 gives 60. An empty span divides by zero and yields
+                // infinity or NaN.
+                LeftWidth = ActualWidth * ((LowerValue - MinValue) * 1d) / (MaxValue - MinValue);
+                // Same scale for the right side: width 200, Min 0, Max 10, Upper 5 gives 100.
+                RightWidth = ActualWidth * ((MaxValue - UpperValue) * 1d) / (MaxValue - MinValue);
             }
 
             //计算Range的值

@@ -91,6 +91,7 @@ namespace JALRINIX.UI.Control
         }
         // 定义事件
         public event EventHandler<ValueChangedEventArgs> ValueChanged;
+        private int? correctedFrom;
 
         // 依赖属性的改变处理函数
         private static void OnValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
@@ -101,17 +102,20 @@ namespace JALRINIX.UI.Control
                 if (control.Value < control.MinValue)
                 {
                     // Re-entering the setter triggers this callback again with an in-range value,
-                    // and that nested call raises ValueChanged; the out-of-range intermediate
-                    // value is never reported.
+                    // and that nested call raises ValueChanged from the value held before; the
+                    // out-of-range intermediate value is never reported.
+                    control.correctedFrom = (int)e.OldValue;
                     control.Value = control.MinValue;
                 }
                 else if (control.Value > control.MaxValue)
                 {
+                    control.correctedFrom = (int)e.OldValue;
                     control.Value = control.MaxValue;
                 }
                 else
                 {
-                    var oldValue = (int)e.OldValue;
+                    var oldValue = control.correctedFrom ?? (int)e.OldValue;
+                    control.correctedFrom = null;
                     var newValue = (int)e.NewValue;
                     if (oldValue != newValue)
                     {
@@ -149,12 +153,17 @@ namespace JALRINIX.UI.Control
         {
             try
             {
-                // TextInput carries only the newly typed characters, not the whole box text, so
-                // typing "12" sets 1 and then 2. Non-digits throw and are ignored.
-                var tmp = Convert.ToInt32(e.Text);
+                // TextInput carries only the newly typed characters, so they are put in the box
+                // text at the caret: typing "12" sets 1 and then 12. Non-digits throw and are
+                // ignored.
+                var box = (TextBox)sender;
+                var tmp = Convert.ToInt32(box.Text.Remove(box.SelectionStart, box.SelectionLength).Insert(box.SelectionStart, e.Text));
                 if (tmp != this.Value)
                 {
                     this.Value = tmp;
+                    // The box already shows the new value, so the typed text is not added again.
+                    e.Handled = true;
+                    box.CaretIndex = box.Text.Length;
                 }
             }
             catch (Exception ex)

@@ -9,8 +9,8 @@ namespace JALRINIX.UI.DataSource
         {
             get 
             {
-                // The list fills on first read only; IndexOf and Get see an empty list until
-                // DataSource has been read once.
+                // The list fills on first read only; IndexOf and Get read it through this
+                // property, so they see it filled.
                 if (dataSource.Count == 0)
                 {
                     HDLinearGradientBrush item1 = HDLinearGradientBrush.GrayScaleGradientBrush;
@@ -41,7 +41,7 @@ namespace JALRINIX.UI.DataSource
         }
         public static int IndexOf(HDLinearGradientBrush _HDLinearGradientBrush) 
         {
-            for (int i = 0; i< dataSource.Count; i++)
+            for (int i = 0; i< DataSource.Count; i++)
             {
                 // Brushes match by Name rather than by reference; -1 means no match, and a null
                 // argument throws.
@@ -54,7 +54,7 @@ namespace JALRINIX.UI.DataSource
         }
         public static HDLinearGradientBrush Get(int _Index) 
         {
-            if (dataSource.Count == 0)
+            if (DataSource.Count == 0)
             {
                 return null;
             }
