@@ -260,10 +260,11 @@ namespace FenvaTo
                 parser.AddVariable("d", Convert.ToDouble(param.Slider.Value));
                 // Only an "x" standing alone is rewritten; one inside a longer name, such as a
                 // function name, is kept.
-                string Min = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "n"); ;
-                string Max = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "m"); ;
-                string Tick = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "t"); ;
-                string Data = Regex.Replace(Expression, "(?<![A-Za-z_])x(?![A-Za-z0-9_])", "d"); ;
+                Regex regex = new Regex("(?<![A-Za-z_])x(?![A-Za-z0-9_])");
+                string Min = regex.Replace(Expression, "n"); ;
+                string Max = regex.Replace(Expression, "m"); ;
+                string Tick = regex.Replace(Expression, "t"); ;
+                string Data = regex.Replace(Expression, "d"); ;
 
                 return new HDNumberSliderParam(doc)
                 {
